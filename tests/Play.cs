@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the game as the example host does: scenes registered, "Title" loaded, commands run. Each
+/// test gets a fresh engine and its own PlayerPrefs file; Log collects what the game printed.
+/// </summary>
+public abstract class Play : IDisposable
+{
+    readonly StringWriter log = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    readonly string prefs = Path.GetTempFileName();
+
+    protected Play()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        PlayerPrefs.Reload();
+        UnityEngine.Random.seed = 1;
+        Engine.Reset();
+        Console.SetOut(log);
+        Scenes.Register();
+        Engine.LoadScene("Title");
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        File.Delete(prefs);
+    }
+
+    protected string Log { get { return log.ToString(); } }
+
+    protected void Do(params string[] commands)
+    {
+        foreach (string c in commands) Program.Run(c);
+    }
+
+    /// <summary>Begins a mission from the title and switches help off, as a player would.</summary>
+    protected void Begin(string mission = "First Contact")
+    {
+        Do("run 0.1", "press " + mission, "press Begin", "run 2", "toggle Help", "press Dismiss", "run 1");
+    }
+
+    protected static T One<T>() where T : Component
+    {
+        return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+    }
+
+    protected static string Text(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>().Last(t => t.name == name).text;
+    }
+}
