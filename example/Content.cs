@@ -260,7 +260,7 @@ public class Content
         GameObject hull = Obj("Hull", go);
         Picture(hull, "Sprite", name);
         ParticleSystem engine = Particles(go, "Engine", true);
-        Body(go, 1.5f, false, true, true);
+        Body(go, 2f, false, true, true);
         Hull(go, Health.Owner.Enemy, hp, hp / 10f).deathPrefab = explosion;
         Add<T>(go, e =>
         {

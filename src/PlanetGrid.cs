@@ -141,12 +141,14 @@ public class PlanetGrid : GridBehaviour<FlatHexPoint> {
                     if (cost <= Planet.Instance.Money) {
                         cell.BuildStructure(choice);
                         Planet.Instance.Money -= cost;
+                        StatsManager.Instance.BoughtStructure(choice.GetComponent<Structure>());
                     }
                 }
                 if (cell.IsBuilding) {
                     GameUICanvas.Instance.detailsPanel.ShowConstruction(cell);
                 }
             } else {
+                showStats = true;
                 if (cell.Structure as TerrainStructure) {
                     GameUICanvas.Instance.detailsPanel.ShowTerrain(cell.Structure as TerrainStructure);
                 } else {
