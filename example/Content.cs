@@ -399,7 +399,7 @@ public class Content
             m.missionObjectives.Add(objective);
         }
         GameObject spawn = Obj("EnemySpawn", go);
-        spawn.transform.position = new Vector3(0, 34, 0);
+        spawn.transform.position = new Vector3(0, 54, 0);
         Dictionary<string, GameObject> ships = inScene ? Enemies() : null;
         Add<EnemyManager>(go, e =>
         {

@@ -47,6 +47,7 @@ public static class Program
                 int n = 1;
                 if (words.Length > 2 && int.TryParse(words[words.Length - 1], out n)) rest = string.Join(" ", words.Skip(1).Take(words.Length - 2));
                 else n = 1;
+                Engine.Frame();
                 Button button = Find<Button>(rest).Skip(n - 1).FirstOrDefault();
                 if (button == null) Console.WriteLine("No button " + rest);
                 else if (button.interactable && button.enabled) button.onClick.Invoke();

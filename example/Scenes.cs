@@ -89,7 +89,7 @@ public static class Scenes
     {
         Camera camera = Add<Camera>(Obj("Main Camera"), c => c.orthographicSize = 28);
         camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 8, -10);
+        camera.transform.position = new Vector3(0, 28, -10);
         Add<GameData>(Obj("GameData"), d =>
         {
             d.releaseNumber = 1;
@@ -195,7 +195,7 @@ public static class Scenes
     static void BuildPlanet(Content content)
     {
         GameObject planet = Obj("Planet");
-        planet.transform.position = new Vector3(-12, -16, 0);
+        planet.transform.position = new Vector3(-12, 4, 0);
         Add<FlatHexTileGridBuilder>(planet, b => { b.cellPrefab = HexTile(content); b.width = 9; b.height = 3; b.cellSize = 4; });
         PlanetGrid grid = Add<PlanetGrid>(planet, g =>
         {
@@ -211,7 +211,7 @@ public static class Scenes
             p.baseStatValues = new Dictionary<Stat, int>();
         });
         GameObject shields = Obj("PlanetShields");
-        shields.transform.position = new Vector3(0, -10, 0);
+        shields.transform.position = new Vector3(0, 10, 0);
         Body(shields, 18, false, false);
         Add<Renderer>(shields);
         Add<Forcefield>(shields);
@@ -302,7 +302,7 @@ public static class Scenes
         view = Obj("ResearchDetails", panel, true);
         GameObject v3 = view;
         details.researchDetails = Add<ResearchDetails>(view, v => { v.nameField = Label(v3, "Name"); v.description = Label(v3, "Description"); v.image = Picture(v3, "Image"); });
-        details.researchDetails.button = Press(view, "Research", details.researchDetails.StartResearch, "Research");
+        details.researchDetails.button = Press(view, "Research", details.researchDetails.StartResearch, "Start Research");
         view = Obj("PowerUpDetails", panel, true);
         GameObject v4 = view;
         details.powerUpDetails = Add<PowerUpDetails>(view, v =>

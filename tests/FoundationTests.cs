@@ -7,11 +7,6 @@ using Xunit;
 /// <summary>The rules the scenes rest on: damage, weapons, saved progress and the hex grid.</summary>
 public class FoundationTests : Play
 {
-    static HexTileCell Cell(int x, int y)
-    {
-        return (HexTileCell)Planet.Instance.planetGrid.Grid[new FlatHexPoint(x, y)];
-    }
-
     [Fact]
     public void DamageCostsPopulationAndAKilledStructureLeavesAnEmptyCell()
     {
@@ -35,7 +30,7 @@ public class FoundationTests : Play
     {
         Begin();
         Do("press Ion Cannon", "click 4 -1", "run 6");
-        GameObject target = Object.Instantiate(EnemyManager.Instance.waves[0].enemy, new Vector3(0, 5, 0), Quaternion.identity) as GameObject;
+        GameObject target = Object.Instantiate(EnemyManager.Instance.waves[0].enemy, new Vector3(0, 25, 0), Quaternion.identity) as GameObject;
         Health health = target.GetComponent<Health>();
         var hits = new List<float>();
         for (int hp = health.CurrentHealth; hits.Count < 4 && Time.time < 30; Engine.Frame())

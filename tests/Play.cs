@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Gamelogic.Grids;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -44,7 +45,20 @@ public abstract class Play : IDisposable
     /// <summary>Begins a mission from the title and switches help off, as a player would.</summary>
     protected void Begin(string mission = "First Contact")
     {
-        Do("run 0.1", "press " + mission, "press Begin", "run 2", "toggle Help", "press Dismiss", "run 1");
+        Do("run 0.1", "press " + mission, "press Begin", "run 2", "toggle Help", "press Dismiss", "run 1.2");
+    }
+
+    /// <summary>Chooses a structure, clicks the cell and plays until the build is done.</summary>
+    protected void Build(string structure, int x, int y)
+    {
+        Do("press " + structure, "click " + x + " " + y);
+        while (Cell(x, y).IsBuilding) Engine.Frame();
+        Engine.Frame();
+    }
+
+    protected static HexTileCell Cell(int x, int y)
+    {
+        return (HexTileCell)Planet.Instance.planetGrid.Grid[new FlatHexPoint(x, y)];
     }
 
     protected static T One<T>() where T : Component

@@ -86,7 +86,9 @@ namespace UnityEngine
         {
             this.name = name;
             Engine.objects.Add(this);
-            transform = (Transform)AddComponent(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
+            transform = (Transform)Activator.CreateInstance(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
+            transform.gameObject = this;
+            this.components.Add(transform);
             foreach (Type t in components)
             {
                 if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
