@@ -135,8 +135,9 @@ public class Content
         emptyStructure = Structure<EmptyStructure>("Empty", 1, 0, 0, 1, null, "An empty cell.", s => s.structureImageHex = null, Health.Owner.Neutral);
         Structure<TerrainStructure>("Mountain", 1, 0, 0, 1, null, "Mountains shelter the cells around them.",
             s => Boost(s, Stat.POPULATION_DEFENSE, 1, 1), Health.Owner.Neutral);
-        GameObject capitol = Structure<EconomicCenter>("Capitol", 1, 0, 0, 500, "StructureStats", "The seat of government. Keep it standing.", s => s.income = 3);
-        capitol.tag = "Capitol";
+        Structure<EconomicCenter>("Capitol", 1, 0, 0, 500, "StructureStats", "The seat of government: it cannot fall, but its people can.", s => s.income = 3)
+            .GetComponent<Health>().destructible = false;
+        Structure<EconomicCenter>("Colony Dome", 1, 0, 0, 200, "StructureStats", "The first colony. Keep it standing.", s => s.income = 1).tag = "Colony";
         Structure<EconomicCenter>("Economic Center", 1, 120, 8, 150, "StructureStats", "Earns money every tick.", s => s.income = 2);
 
         GameObject ionBolt = Shot<Projectile>("IonBolt", 40, 0.3f, p => p.explosionPrefab = explosion);

@@ -36,8 +36,8 @@ public static class Missions
         {
             new ObjectiveInfo { id = "m1_win", stars = 1, unlocksMission = "Exterminatus",
                 description = "Win the mission", completed = "Mission Exterminatus is open." },
-            new ObjectiveInfo { id = "m1_capitol", tag = "Capitol", unlocksTech = "Overclocking",
-                description = "Win with the Capitol standing", completed = "Research unlocked: Overclocking." }
+            new ObjectiveInfo { id = "m1_colony", tag = "Colony", unlocksTech = "Overclocking",
+                description = "Win with the Colony Dome standing", completed = "Research unlocked: Overclocking." }
         },
         waves = new[]
         {
@@ -178,7 +178,7 @@ public static class Scenes
 
     static readonly Dictionary<Vector2, string> StartingLayout = new Dictionary<Vector2, string>
     {
-        { new Vector2(4, -2), "Capitol" }, { new Vector2(2, -1), "Mountain" }
+        { new Vector2(4, -2), "Capitol" }, { new Vector2(2, -1), "Mountain" }, { new Vector2(6, -3), "Colony Dome" }
     };
 
     public static void Mission(MissionInfo info)

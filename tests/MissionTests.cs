@@ -33,7 +33,7 @@ public class MissionTests : Play
         float grown = population + Planet.Instance.GetPopulationGrowth(population);
         while (Planet.Instance.Money == money) Engine.Frame();
         Assert.Equal(grown, Planet.Instance.Population, 3);
-        Assert.Equal(money + grown * 0.01f + 1 + 3 + 2, Planet.Instance.Money, 3);
+        Assert.Equal(money + grown * 0.01f + 1 + 3 + 1 + 2, Planet.Instance.Money, 3);
         Do("run 0.1");
         Assert.Equal(Planet.Instance.Population.ToString("F0") + " M", Text("Population"));
         Assert.Equal("$" + Planet.Instance.Money.ToString("F0") + " B", Text("Money"));
@@ -69,7 +69,7 @@ public class MissionTests : Play
     {
         Begin();
         Assert.IsType<EconomicCenter>(Cell(4, -2).Structure);
-        Assert.Equal("Capitol", Cell(4, -2).Structure.tag);
+        Assert.Equal("Colony", Cell(6, -3).Structure.tag);
         Assert.IsType<TerrainStructure>(Cell(2, -1).Structure);
         Assert.IsType<EmptyStructure>(Cell(5, -1).Structure);
         Assert.False(Cell(0, 2).gameObject.activeSelf);
@@ -109,9 +109,10 @@ public class MissionTests : Play
         Assert.True(Cell(3, -1).IsBuilding);
         Do("run 2");
         Assert.Matches("^(39|40)% Complete$", One<ConstructionDetails>().status.text);
+        money = Planet.Instance.Money;
         Do("press Cancel");
         Assert.False(Cell(3, -1).IsBuilding);
-        Assert.InRange(Planet.Instance.Money, 350, 380);
+        Assert.InRange(Planet.Instance.Money, money + 100, money + 110);
 
         Planet.Instance.Money = 50;
         Do("click 3 -1");

@@ -79,7 +79,7 @@ public class TitleTests : Play
         PlayerPrefs.Reload();
         Engine.LoadScene("Title");
         Do("run 0.1", "press First Contact");
-        Assert.Equal("Win with the Capitol standing", One<MissionDetails>().reward.text);
+        Assert.Equal("Win with the Colony Dome standing", One<MissionDetails>().reward.text);
         Assert.True(Player.Instance.GetProgress("m2").unlocked);
         Assert.Equal(3, Player.Instance.GetProgress("m1").bestStars);
 

@@ -150,6 +150,7 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
 
+        public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         /// <summary>Interpolates linearly between keys and holds the end values beyond them.</summary>
