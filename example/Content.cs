@@ -90,7 +90,7 @@ public class Content
         s.prefab = go;
         s.statsPrefab = stats == null ? null : StatsPanel(stats);
         Hull(go, owner, hp, 2, owner == Health.Owner.Player);
-        if (owner == Health.Owner.Player) Body(go, 1.2f, false, false);
+        if (owner == Health.Owner.Player) Body(go, 1.7f, false, false);
         set?.Invoke(s);
         structures[go.name] = go;
         return Prefab(go);
@@ -319,7 +319,7 @@ public class Content
         GameObject fighter = Shot<Fighter>("Fighter", 8, 0.6f, f =>
         {
             f.owner = Health.Owner.Enemy;
-            f.turnRate = 120;
+            f.turnRate = 360;
             f.fireRate = 1;
             f.fireRange = 12;
             f.unveerDistance = 5;

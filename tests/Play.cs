@@ -45,6 +45,11 @@ public abstract class Play : IDisposable
     /// <summary>Begins a mission from the title and switches help off, as a player would.</summary>
     protected void Begin(string mission = "First Contact")
     {
+        if (mission != "First Contact")
+        {
+            PlayerPrefs.SetInt("m2_unlocked", 1);
+            Engine.LoadScene("Title");
+        }
         Do("run 0.1", "press " + mission, "press Begin", "run 2", "toggle Help", "press Dismiss", "run 1.2");
     }
 
@@ -54,6 +59,13 @@ public abstract class Play : IDisposable
         Do("press " + structure, "click " + x + " " + y);
         while (Cell(x, y).IsBuilding) Engine.Frame();
         Engine.Frame();
+    }
+
+    /// <summary>Places an enemy of the mission's waves at a point.</summary>
+    protected static GameObject Spawn(string enemy, float x, float y)
+    {
+        GameObject prefab = EnemyManager.Instance.waves.Select(w => w.enemy).First(e => e.name == enemy);
+        return (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0), prefab.transform.rotation);
     }
 
     protected static HexTileCell Cell(int x, int y)

@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Waves, attack, defence, power-ups, the end of a mission and effects (jobs 16 to 19, 21, 24).</summary>
+public class CombatTests : Play
+{
+    static T[] All<T>() where T : Component { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+
+    [Fact]
+    public void WavesArriveInTurnDescendBrakeAndTheLastKillWins()
+    {
+        Begin();
+        Build("Ion Cannon", 3, -1);
+        Build("Ion Cannon", 5, -1);
+        Build("Ion Cannon", 4, -1);
+        Do("key RightArrow", "key RightArrow");
+        var notices = new List<string>();
+        Enemy watched = null;
+        float lastY = float.MaxValue;
+        bool descended = true;
+        for (int frame = 0; frame < 3000 && !Mission.Instance.IsGameOver; frame++)
+        {
+            Engine.Frame();
+            string notice = GameUICanvas.Instance.gameNotification.Notification.text;
+            if (notices.LastOrDefault() != notice) notices.Add(notice);
+            if (ReferenceEquals(watched, null) && EnemyManager.Instance.enemies.Count > 0) watched = EnemyManager.Instance.enemies[0];
+            if (watched && watched.currentSpeed > 0)
+            {
+                descended &= watched.transform.position.y <= lastY;
+                lastY = watched.transform.position.y;
+            }
+        }
+        Assert.Equal(new[] { "4.0x Speed", "4 Waves Left", "3 Waves Left", "2 Waves Left", "Last Wave" }, notices);
+        Assert.True(descended);
+        Assert.True(Mission.Instance.IsWon);
+    }
+
+    [Fact]
+    public void EnemiesBrakeAboveThePlanetAndSpawnApart()
+    {
+        Begin();
+        GameObject raider = Spawn("Raider", 0, 45);
+        Enemy enemy = raider.GetComponent<Enemy>();
+        Do("key RightArrow", "key RightArrow", "run 5");
+        Assert.Equal(0, enemy.currentSpeed);
+        Assert.False(enemy.engines[0].enableEmission);
+        Assert.InRange(raider.transform.position.y, Planet.Instance.planetGrid.TopRowY, Planet.Instance.planetGrid.TopRowY + enemy.slowRange);
+        Do("run 3");
+        Assert.Contains("Sending wave 0", Log);
+        Enemy[] wave = EnemyManager.Instance.enemySpawn.GetComponentsInChildren<Enemy>();
+        Assert.Equal(2, wave.Length);
+        Assert.True(Vector3.Distance(wave[0].transform.position, wave[1].transform.position) > 0.5f);
+        Assert.All(wave, e => Assert.InRange(e.transform.position.x, -15, 15));
+    }
+
+    [Fact]
+    public void RaiderShotsDamageStructuresAndCostPopulation()
+    {
+        Begin();
+        Build("Bunker", 3, -1);
+        Structure bunker = Cell(3, -1).Structure;
+        Spawn("Raider", -3, 45);
+        float population = Planet.Instance.Population;
+        Do("key RightArrow", "key RightArrow", "run 4");
+        Assert.True(Planet.Instance.structures.Where(s => s.gameObject.activeInHierarchy).Sum(s => s.GetComponent<Health>().maxHealth - s.GetComponent<Health>().CurrentHealth) >= 8);
+        Assert.True(Planet.Instance.Population < population);
+    }
+
+    [Fact]
+    public void ExterminatorMissilesCostPopulationOnly()
+    {
+        Begin();
+        Spawn("Exterminator", 0, 45);
+        float population = Planet.Instance.Population;
+        Do("key RightArrow", "key RightArrow", "run 5");
+        Assert.True(Planet.Instance.Population < population - 20);
+        Assert.Equal(500, Cell(4, -2).Structure.health.CurrentHealth);
+        Assert.Equal(200, Cell(6, -3).Structure.health.CurrentHealth);
+    }
+
+    [Fact]
+    public void CarriersLaunchFightersShieldsAbsorbAndCapitalShipsBurnAndExplode()
+    {
+        Begin("Exterminatus");
+        GameObject carrier = Spawn("Carrier", 0, 45);
+        bool fired = false;
+        for (int frame = 0; frame < 600 && !fired; frame++)
+        {
+            Engine.Frame();
+            fired = All<FadeProjectile>().Length > 0;
+        }
+        Assert.True(fired);
+        Assert.InRange(All<Fighter>().Length, 1, 3);
+        Assert.All(All<Fighter>(), f => Assert.Equal("Capitol(Clone)", f.target.name));
+
+        Health health = carrier.GetComponent<Health>();
+
+        HullBurn burn = carrier.GetComponent<HullBurn>();
+        health.Damage(250);
+        Do("run 0.1");
+        Assert.Equal(2, burn.hullBurns.Count(p => p.isPlaying));
+        health.Damage(500);
+        Do("run 1");
+        Assert.True(carrier);
+        Assert.NotEmpty(All<Explosion>());
+        Do("run 3");
+        Assert.False(carrier);
+    }
+}
