@@ -142,9 +142,9 @@ public class Content
 
         GameObject ionBolt = Shot<Projectile>("IonBolt", 40, 0.3f, p => p.explosionPrefab = explosion);
         GameObject ion2 = Structure<IonCannon>("Ion Cannon", 2, 150, 6, 220, "WeaponStats", "A sturdier ion cannon.");
-        Gun(ion2, 18, 25, 1, 2, ionBolt);
+        Gun(ion2, 18, 31, 1, 2, ionBolt);
         GameObject ion = Structure<IonCannon>("Ion Cannon", 1, 100, 5, 150, "WeaponStats", "Fires ion bolts at enemy ships.", s => s.upgradePrefab = ion2);
-        Gun(ion, 12, 22, 1, 2, ionBolt);
+        Gun(ion, 12, 28, 1, 2, ionBolt);
 
         GameObject missile = Shot<Missile>("Missile", 20, 0.4f, m => { m.turnRate = 180; m.blastRadius = 5; m.explosionPrefab = explosion; });
         Hull(missile, Health.Owner.Player, 5, 0);
@@ -253,8 +253,8 @@ public class Content
 
     // ---- enemies ----
 
-    GameObject Ship<T, TWeapon>(string name, int hp, float speed, int damage, float range, float salvoRate, int salvoSize, GameObject projectile)
-        where T : Enemy where TWeapon : Weapon
+    GameObject Ship<T, TWeapon>(string name, int hp, float speed, int damage, float range, float salvoRate, int salvoSize, GameObject projectile,
+        float slowRange = 25) where T : Enemy where TWeapon : Weapon
     {
         GameObject go = Obj(name);
         go.transform.rotation = Quaternion.LookRotation(Vector3.down);
@@ -266,7 +266,7 @@ public class Content
         Add<T>(go, e =>
         {
             e.startSpeed = speed;
-            e.slowRange = 25;
+            e.slowRange = slowRange;
             e.warpInEffect = Autodestruct("WarpIn", false);
             e.engines = new List<ParticleSystem> { engine };
         });
@@ -310,7 +310,7 @@ public class Content
         GameObject eMissile = Shot<ExterminatorMissile>("ExterminatorMissile", 12, 0.4f, p => p.owner = Health.Owner.Enemy);
         GameObject raider = Ship<Enemy, Weapon>("Raider", 60, 4, 8, 30, 0.5f, 2, bolt);
         Wreck(raider);
-        GameObject exterminator = Ship<Exterminator, Weapon>("Exterminator", 80, 3, 30, 35, 0.25f, 1, eMissile);
+        GameObject exterminator = Ship<Exterminator, Weapon>("Exterminator", 80, 3, 30, 30, 0.25f, 1, eMissile, 33);
         Wreck(exterminator);
         GameObject defender = Ship<Defender, Weapon>("Defender", 100, 3, 10, 25, 1, 1, bolt);
         Wreck(defender);

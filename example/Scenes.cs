@@ -302,7 +302,7 @@ public static class Scenes
         view = Obj("ResearchDetails", panel, true);
         GameObject v3 = view;
         details.researchDetails = Add<ResearchDetails>(view, v => { v.nameField = Label(v3, "Name"); v.description = Label(v3, "Description"); v.image = Picture(v3, "Image"); });
-        details.researchDetails.button = Press(view, "Research", details.researchDetails.StartResearch, "Start Research");
+        details.researchDetails.button = Press(view, "StartResearch", details.researchDetails.StartResearch, "Start Research");
         view = Obj("PowerUpDetails", panel, true);
         GameObject v4 = view;
         details.powerUpDetails = Add<PowerUpDetails>(view, v =>

@@ -86,13 +86,7 @@ public class CombatTests : Play
     {
         Begin("Exterminatus");
         GameObject carrier = Spawn("Carrier", 0, 45);
-        bool fired = false;
-        for (int frame = 0; frame < 600 && !fired; frame++)
-        {
-            Engine.Frame();
-            fired = All<FadeProjectile>().Length > 0;
-        }
-        Assert.True(fired);
+        Until(() => All<FadeProjectile>().Length > 0);
         Assert.InRange(All<Fighter>().Length, 1, 3);
         Assert.All(All<Fighter>(), f => Assert.Equal("Capitol(Clone)", f.target.name));
 

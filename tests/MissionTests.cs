@@ -135,14 +135,14 @@ public class MissionTests : Play
         Do("click 3 -1");
         StructureInstanceDetails details = One<StructureInstanceDetails>();
         Assert.Equal("Ion Cannon 1", details.currentName.text);
-        Assert.Equal("Range: 22.0", details.currentStatsContainer.GetComponentsInChildren<WeaponStats>().Single().range.text);
-        Assert.Equal("Range: 25.0", details.upgradeStatsContainer.GetComponentsInChildren<WeaponStats>().Single().range.text);
+        Assert.Equal("Range: 28.0", details.currentStatsContainer.GetComponentsInChildren<WeaponStats>().Single().range.text);
+        Assert.Equal("Range: 31.0", details.upgradeStatsContainer.GetComponentsInChildren<WeaponStats>().Single().range.text);
         Assert.Equal("Upgrade: $150 M", details.upgradePrice.text);
-        Assert.StartsWith("Pop Defense: 1\nRange: 22", Cell(3, -1).statSummary.text);
+        Assert.StartsWith("Pop Defense: 1\nRange: 28", Cell(3, -1).statSummary.text);
         Assert.True(Cell(3, -1).statSummary.gameObject.activeSelf);
         GameObject ring = Planet.Instance.planetGrid.rangeRingInstance;
         Assert.True(ring.activeSelf);
-        Assert.Equal(new Vector3(44, 44, 1), ring.transform.localScale);
+        Assert.Equal(new Vector3(56, 56, 1), ring.transform.localScale);
 
         Build("Bunker", 6, -2);
         Do("click 6 -2");
@@ -206,7 +206,7 @@ public class MissionTests : Play
         Assert.Equal(30, planet.GetStatValue(Stat.SPEED, Cell(5, -1)));
         Weapon ion = Cell(5, -1).Structure.Weapon;
         Assert.Equal(1.3f, ion.FireRate, 3);
-        Assert.Equal(22, ion.Range, 3);
+        Assert.Equal(28, ion.Range, 3);
 
         Health health = Cell(5, -1).Structure.health;
         health.Damage(20);

@@ -53,11 +53,21 @@ public abstract class Play : IDisposable
         Do("run 0.1", "press " + mission, "press Begin", "run 2", "toggle Help", "press Dismiss", "run 1.2");
     }
 
+    /// <summary>Plays frames until the condition holds, for at most the given real seconds.</summary>
+    protected static void Until(Func<bool> condition, float seconds = 30)
+    {
+        for (int frame = 0; !condition(); frame++)
+        {
+            Assert.True(frame < seconds / Engine.Step, "timed out");
+            Engine.Frame();
+        }
+    }
+
     /// <summary>Chooses a structure, clicks the cell and plays until the build is done.</summary>
     protected void Build(string structure, int x, int y)
     {
         Do("press " + structure, "click " + x + " " + y);
-        while (Cell(x, y).IsBuilding) Engine.Frame();
+        Until(() => !Cell(x, y).IsBuilding);
         Engine.Frame();
     }
 
