@@ -43,6 +43,13 @@ public static class Build
         return b;
     }
 
+    /// <summary>Greys the button's label while the button is not interactable.</summary>
+    public static Button Greyed(Button b)
+    {
+        Add<ButtonText>(b.transform.Find("Text").gameObject, t => t.disabledColor = Color.gray);
+        return b;
+    }
+
     public static Sprite Art(string name) { return Sprite.Create(name); }
 
     public static GameObject Prefab(GameObject go) { return Engine.MakePrefab(go); }

@@ -150,7 +150,7 @@ public static class Scenes
             d.lockIcon = Picture(details, "Lock", "lock");
             d.loadingPanel = loading;
         });
-        md.button = Press(details, "Begin", md.OnBegin, "Begin");
+        md.button = Greyed(Press(details, "Begin", md.OnBegin, "Begin"));
 
         GameObject entry = Obj("MissionSelection", null, true);
         Button button = Add<Button>(entry);
@@ -295,14 +295,14 @@ public static class Scenes
             v.upgradePrice = Label(v1, "UpgradePrice");
         });
         details.structureInstanceDetails.sellButton = Press(view, "Sell", details.structureInstanceDetails.Sell, "Sell");
-        details.structureInstanceDetails.upgradeButton = Press(view, "Upgrade", details.structureInstanceDetails.Upgrade, "Upgrade");
+        details.structureInstanceDetails.upgradeButton = Greyed(Press(view, "Upgrade", details.structureInstanceDetails.Upgrade, "Upgrade"));
         view = Obj("StructurePrefabDetails", panel, true);
         GameObject v2 = view;
         details.structurePrefabDetails = Add<StructurePrefabDetails>(view, v => { v.nameField = Label(v2, "Name"); v.description = Label(v2, "Description"); v.image = Picture(v2, "Image"); });
         view = Obj("ResearchDetails", panel, true);
         GameObject v3 = view;
         details.researchDetails = Add<ResearchDetails>(view, v => { v.nameField = Label(v3, "Name"); v.description = Label(v3, "Description"); v.image = Picture(v3, "Image"); });
-        details.researchDetails.button = Press(view, "StartResearch", details.researchDetails.StartResearch, "Start Research");
+        details.researchDetails.button = Greyed(Press(view, "StartResearch", details.researchDetails.StartResearch, "Start Research"));
         view = Obj("PowerUpDetails", panel, true);
         GameObject v4 = view;
         details.powerUpDetails = Add<PowerUpDetails>(view, v =>
@@ -377,8 +377,7 @@ public static class Scenes
             g.lossTitle = "Defeat";
             g.lossText = "The planet has fallen.";
         });
-        Button newGame = Press(go, "NewGame", dialog.NewGame, "New Game");
-        Add<ButtonText>(newGame.transform.Find("Text").gameObject, b => b.disabledColor = Color.gray);
+        Press(go, "NewGame", dialog.NewGame, "New Game");
         return Prefab(go);
     }
 
