@@ -98,13 +98,18 @@ public class Content
 
     static void Gun(GameObject go, int damage, float range, float salvoRate, int salvoSize, GameObject projectile)
     {
-        Add<StructureWeapon>(go, w =>
+        Arm<StructureWeapon>(go, damage, range, salvoRate, salvoSize, 0.15f, projectile);
+    }
+
+    static T Arm<T>(GameObject go, int damage, float range, float salvoRate, int salvoSize, float shotDelay, GameObject projectile) where T : Weapon
+    {
+        return Add<T>(go, w =>
         {
             w.damage = damage;
             w.baseRange = range;
             w.salvoRate = salvoRate;
             w.salvoSize = salvoSize;
-            w.shotDelay = 0.15f;
+            w.shotDelay = shotDelay;
             w.projectilePrefab = projectile;
         });
     }
@@ -270,15 +275,7 @@ public class Content
             e.warpInEffect = Autodestruct("WarpIn", false);
             e.engines = new List<ParticleSystem> { engine };
         });
-        Add<TWeapon>(go, w =>
-        {
-            w.damage = damage;
-            w.baseRange = range;
-            w.salvoRate = salvoRate;
-            w.salvoSize = salvoSize;
-            w.shotDelay = 0.25f;
-            w.projectilePrefab = projectile;
-        });
+        Arm<TWeapon>(go, damage, range, salvoRate, salvoSize, 0.25f, projectile);
         return go;
     }
 

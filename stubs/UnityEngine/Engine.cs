@@ -97,7 +97,12 @@ namespace UnityEngine
             building = true;
             try { builders[name](); }
             finally { building = false; }
-            foreach (GameObject o in objects.ToList()) Wake(o);
+            // Awake for the whole scene at once, in the order the components were made.
+            foreach (Component c in objects.Where(o => !o.IsAsset && o.activeInHierarchy).SelectMany(o => o.components)
+                .OrderBy(c => c.GetInstanceID()).ToList())
+            {
+                if (c.gameObject.activeInHierarchy) Awaken(c);
+            }
         }
 
         /// <summary>Plays one fixed step of real time.</summary>
@@ -159,13 +164,15 @@ namespace UnityEngine
         internal static void Wake(GameObject go)
         {
             if (building || suspended > 0 || go.destroyed || go.IsAsset || !go.activeInHierarchy) return;
-            foreach (Component c in go.components.ToList())
-            {
-                if (c.awoken || c.destroyed) continue;
-                c.awoken = true;
-                Call(c, "Awake", null);
-            }
+            foreach (Component c in go.components.ToList()) Awaken(c);
             foreach (Transform child in go.transform) Wake(child.gameObject);
+        }
+
+        static void Awaken(Component c)
+        {
+            if (c.awoken || c.destroyed) return;
+            c.awoken = true;
+            Call(c, "Awake", null);
         }
 
         // Finds a method by name in the type or its bases, private ones included, that takes no
