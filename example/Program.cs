@@ -102,7 +102,10 @@ public static class Program
         {
             string tint = g.color == Color.white ? "" : " " + g.color;
             if (g is Text text && text.text != "" && text.color.a > 0) Console.WriteLine(path + ": " + text.text.Replace("\n", " / ") + tint);
-            if (g is Image image && image.sprite != null && image.fillAmount > 0) Console.WriteLine(path + ": [" + image.sprite.name + "]" + tint);
+            if (g is Image image && image.sprite != null && image.fillAmount > 0)
+            {
+                Console.WriteLine(path + ": [" + image.sprite.name + "]" + (image.fillAmount < 1 ? " " + (int)(image.fillAmount * 100) + "% filled" : "") + tint);
+            }
         }
         foreach (Transform child in t) Look(child, path + "/" + child.name);
     }

@@ -54,7 +54,7 @@ public class DefenceTests : Play
         Do("key RightArrow", "key RightArrow");
         Until(() => All<LaserBeam>().Length > 0);
         LaserBeam beam = All<LaserBeam>()[0];
-        Assert.True(All<ExterminatorMissile>().Any(m => m.laserTarget));
+        Assert.Contains(All<ExterminatorMissile>(), m => m.laserTarget);
         Engine.Frame();
         Engine.Frame();
         LineRenderer line = beam.GetComponent<LineRenderer>();
