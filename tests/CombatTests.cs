@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Waves, attack, defence, power-ups, the end of a mission and effects (jobs 16 to 19, 21, 24).</summary>
+/// <summary>Enemy waves and the enemies' attack (jobs 16 and 17).</summary>
 public class CombatTests : Play
 {
     static T[] All<T>() where T : Component { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
@@ -85,15 +85,18 @@ public class CombatTests : Play
     public void CarriersLaunchFightersShieldsAbsorbAndCapitalShipsBurnAndExplode()
     {
         Begin("Exterminatus");
+        Build("Ion Cannon", 4, -1);
         GameObject carrier = Spawn("Carrier", 0, 45);
         Until(() => All<FadeProjectile>().Length > 0);
         Assert.InRange(All<Fighter>().Length, 1, 3);
-        Assert.All(All<Fighter>(), f => Assert.Equal("Capitol(Clone)", f.target.name));
+        Assert.All(All<Fighter>(), f => Assert.NotNull(f.target.GetComponent<Structure>()));
 
+        Until(() => carrier.GetComponent<Forcefield>().hits > 0);
+        Assert.True(carrier.GetComponent<Shields>().Strength < 60);
         Health health = carrier.GetComponent<Health>();
 
         HullBurn burn = carrier.GetComponent<HullBurn>();
-        health.Damage(250);
+        health.Damage(health.CurrentHealth - 160);
         Do("run 0.1");
         Assert.Equal(2, burn.hullBurns.Count(p => p.isPlaying));
         health.Damage(500);
