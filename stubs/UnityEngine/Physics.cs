@@ -83,13 +83,14 @@ namespace UnityEngine
                 if (!body.isKinematic) body.transform.position += body.velocity * deltaTime;
             }
             List<Collider> all = Active();
+            var bodied = new HashSet<Collider>(all.Where(c => c.attachedRigidbody != null));
             var now = new HashSet<(Collider, Collider)>();
             foreach (Collider a in all.Where(c => c.isTrigger))
             {
                 foreach (Collider b in all)
                 {
                     if (ReferenceEquals(a, b) || (b.isTrigger && b.GetInstanceID() < a.GetInstanceID())) continue;
-                    if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
+                    if (!bodied.Contains(a) && !bodied.Contains(b)) continue;
                     if (Touch(a, b)) now.Add((a, b));
                 }
             }
