@@ -7,8 +7,6 @@ using Xunit;
 /// <summary>Enemy waves and the enemies' attack (jobs 16 and 17).</summary>
 public class CombatTests : Play
 {
-    static T[] All<T>() where T : Component { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-
     [Fact]
     public void WavesArriveInTurnDescendBrakeAndTheLastKillWins()
     {

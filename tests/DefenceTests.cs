@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>Defence, power-ups, the end of a mission and effects (jobs 18, 19, 21, 24), and their rules.</summary>
 public class DefenceTests : Play
 {
-    static T[] All<T>() where T : Component { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-
     void Research(params string[] techs)
     {
         Planet.Instance.Money = 5000;

@@ -83,6 +83,11 @@ public abstract class Play : IDisposable
         return (HexTileCell)Planet.Instance.planetGrid.Grid[new FlatHexPoint(x, y)];
     }
 
+    protected static T[] All<T>() where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+    }
+
     protected static T One<T>() where T : Component
     {
         return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
