@@ -285,13 +285,16 @@ public class Content
         Add<ShipExplosion>(ship, x => { x.visual = ship.transform.Find("Hull").gameObject; x.rotationSpeed = 200; x.destroyDelay = 1; });
     }
 
+    // The shields are a bubble around the ship: a trigger sphere larger than the hull's collider.
     static void Shield(GameObject ship, float strength)
     {
-        Add<Shields>(ship, s =>
+        GameObject bubble = Obj("Shields", ship);
+        Body(bubble, 3f, true, false);
+        Add<Shields>(bubble, s =>
         {
             s.maxStrength = strength;
             s.rechargeRate = strength / 10;
-            s.forcefield = Add<Forcefield>(ship);
+            s.forcefield = Add<Forcefield>(bubble);
             s.health = ship.GetComponent<Health>();
         });
     }

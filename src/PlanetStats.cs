@@ -30,6 +30,8 @@ public class PlanetStats : MonoBehaviour {
             moneyField.text = "$" + Planet.Instance.Money.ToString("F0") + " B";
 
             if (pop < Planet.Instance.lowPopWarning) {
+                flashTimer += Time.deltaTime;
+                if (flashTimer > 1) { flashTimer -= 1; }
                 // Gives a value from 0 to 1 depending on flashTimer; for example, 0.25 gives 0.5.
                 float flash = Mathf.Abs(flashTimer - .5f) * 2;
                 populationField.color = Color.Lerp(Color.clear, lowPopWarning, flash);

@@ -14,7 +14,7 @@ public abstract class PowerUp : MonoBehaviour {
 
     //How long it takes to charge up
     public float coolDown;
-    private float timer;
+    protected float timer;
     
     private float selectionTimer;
 

@@ -8,9 +8,12 @@ public class ShieldsPowerUp : PowerUp {
     public float duration = 10; 
 
     public override void Trigger() {
-        // Called directly, so base Update never subtracts cost or resets the cooldown for this
-        // power-up.
-        Activate(Vector3.zero);
+        // Activates at once, taking the cost and restarting the charge as base Update does after
+        // a selection.
+        if (Activate(Vector3.zero)) {
+            Planet.Instance.Money -= cost;
+            timer = 0;
+        }
     }
 
     public override bool Activate(Vector3 target) {

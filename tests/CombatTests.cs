@@ -85,13 +85,20 @@ public class CombatTests : Play
         Begin("Exterminatus");
         Build("Ion Cannon", 4, -1);
         GameObject carrier = Spawn("Carrier", 0, 45);
+        // At 4x a bolt can reach the bubble and the hull in one step; one stopped by the bubble ends there.
+        Do("key RightArrow", "key RightArrow");
+        Shields shields = carrier.GetComponentsInChildren<Shields>().Single();
+        Health health = carrier.GetComponent<Health>();
+        Until(() => shields.forcefield.hits >= 3);
+        Assert.True(shields.Strength < 60);
+        Assert.Equal(400, health.CurrentHealth);
+        shields.Strength = 0;
+        Until(() => health.CurrentHealth < 400);
+        Do("key LeftArrow", "key LeftArrow");
+
         Until(() => All<FadeProjectile>().Length > 0);
         Assert.InRange(All<Fighter>().Length, 1, 3);
         Assert.All(All<Fighter>(), f => Assert.NotNull(f.target.GetComponent<Structure>()));
-
-        Until(() => carrier.GetComponent<Forcefield>().hits > 0);
-        Assert.True(carrier.GetComponent<Shields>().Strength < 60);
-        Health health = carrier.GetComponent<Health>();
 
         HullBurn burn = carrier.GetComponent<HullBurn>();
         health.Damage(health.CurrentHealth - 160);

@@ -133,8 +133,12 @@ public class DefenceTests : Play
         Do("run 10");
         Assert.DoesNotContain(turbo, Cell(4, -1).Structure.powerUps);
 
-        buttons.Select(b => b.PowerUp).Single(p => p is ShieldsPowerUp).Trigger();
+        string shields = "press PowerUpButton(Clone) " + (System.Array.FindIndex(buttons, b => b.PowerUp is ShieldsPowerUp) + 1);
+        money = Planet.Instance.Money;
+        Do(shields, shields);
         Assert.True(Planet.Instance.planetShields.Active);
+        Assert.InRange(Planet.Instance.planetShields.lifetime, 9, 10);
+        Assert.InRange(Planet.Instance.Money, money - 40, money - 30);
         Spawn("Raider", 0, 40);
         float population = Planet.Instance.Population;
         Do("run 8");

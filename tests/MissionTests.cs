@@ -43,7 +43,10 @@ public class MissionTests : Play
         Planet.Instance.Population = 100;
         Do("run 0.1");
         Assert.True(stats.lowPopAlarm.isPlaying);
-        Assert.NotEqual(Color.white, stats.populationField.color);
+        Color flash = stats.populationField.color;
+        Assert.NotEqual(Color.white, flash);
+        Engine.Frame();
+        Assert.NotEqual(flash, stats.populationField.color);
     }
 
     [Fact]

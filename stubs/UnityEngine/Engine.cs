@@ -253,6 +253,11 @@ namespace UnityEngine
             doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
         }
 
+        internal static bool Removed(Object obj)
+        {
+            return doomed.Any(d => ReferenceEquals(d.Key, obj) && d.Value <= Time.time);
+        }
+
         static void Kill(Object obj)
         {
             if (obj.destroyed) return;

@@ -75,7 +75,8 @@ namespace UnityEngine
         }
 
         // Moves bodies, then sends OnTriggerEnter to both sides of each new overlap that involves a
-        // trigger and a rigidbody. A moving pair is tested along its whole step, so fast shots hit.
+        // trigger and a rigidbody, in the order they met. A moving pair is tested along its whole
+        // step, so fast shots hit; an object removed by an earlier message gets no more.
         internal static void Simulate(float deltaTime)
         {
             foreach (Rigidbody body in Engine.FindAll(typeof(Rigidbody)).Cast<Rigidbody>().ToList())
@@ -84,14 +85,15 @@ namespace UnityEngine
             }
             List<Collider> all = Active();
             var bodied = new HashSet<Collider>(all.Where(c => c.attachedRigidbody != null));
-            var now = new HashSet<(Collider, Collider)>();
+            var now = new Dictionary<(Collider, Collider), float>();
             foreach (Collider a in all.Where(c => c.isTrigger))
             {
                 foreach (Collider b in all)
                 {
                     if (ReferenceEquals(a, b) || (b.isTrigger && b.GetInstanceID() < a.GetInstanceID())) continue;
                     if (!bodied.Contains(a) && !bodied.Contains(b)) continue;
-                    if (Touch(a, b)) now.Add((a, b));
+                    float met = Contact(a, b);
+                    if (met >= 0) now.Add((a, b), met);
                 }
             }
             foreach (Collider c in all)
@@ -99,23 +101,28 @@ namespace UnityEngine
                 c.lastPosition = c.Centre;
                 c.placed = true;
             }
-            foreach (var pair in now)
+            foreach (var pair in now.Where(p => !touching.Contains(p.Key)).OrderBy(p => p.Value).Select(p => p.Key))
             {
-                if (touching.Contains(pair)) continue;
+                if (Engine.Removed(pair.Item1.gameObject) || Engine.Removed(pair.Item2.gameObject)) continue;
                 if (pair.Item1) pair.Item1.SendMessage("OnTriggerEnter", pair.Item2, SendMessageOptions.DontRequireReceiver);
                 if (pair.Item2) pair.Item2.SendMessage("OnTriggerEnter", pair.Item1, SendMessageOptions.DontRequireReceiver);
             }
             touching.Clear();
-            touching.UnionWith(now);
+            touching.UnionWith(now.Keys);
         }
 
-        static bool Touch(Collider a, Collider b)
+        // When in the step the pair first touches, from 0 to 1, or -1 if it does not.
+        static float Contact(Collider a, Collider b)
         {
             Vector3 end = a.Centre - b.Centre;
             Vector3 start = (a.placed ? a.lastPosition : a.Centre) - (b.placed ? b.lastPosition : b.Centre);
             Vector3 move = end - start;
+            float reach = a.Radius + b.Radius;
             float t = move.sqrMagnitude < 1e-8f ? 1 : Mathf.Clamp01(-Vector3.Dot(start, move) / move.sqrMagnitude);
-            return (start + move * t).magnitude <= a.Radius + b.Radius;
+            if ((start + move * t).magnitude > reach) return -1;
+            if (start.magnitude <= reach) return 0;
+            float along = Vector3.Dot(start, move);
+            return (-along - Mathf.Sqrt(Mathf.Max(0, along * along - move.sqrMagnitude * (start.sqrMagnitude - reach * reach)))) / move.sqrMagnitude;
         }
     }
 }
