@@ -118,10 +118,10 @@ namespace UnityEngine
             Vector3 start = (a.placed ? a.lastPosition : a.Centre) - (b.placed ? b.lastPosition : b.Centre);
             Vector3 move = end - start;
             float reach = a.Radius + b.Radius;
-            float t = move.sqrMagnitude < 1e-8f ? 1 : Mathf.Clamp01(-Vector3.Dot(start, move) / move.sqrMagnitude);
+            float along = Vector3.Dot(start, move);
+            float t = move.sqrMagnitude < 1e-8f ? 1 : Mathf.Clamp01(-along / move.sqrMagnitude);
             if ((start + move * t).magnitude > reach) return -1;
             if (start.magnitude <= reach) return 0;
-            float along = Vector3.Dot(start, move);
             return (-along - Mathf.Sqrt(Mathf.Max(0, along * along - move.sqrMagnitude * (start.sqrMagnitude - reach * reach)))) / move.sqrMagnitude;
         }
     }
