@@ -84,8 +84,9 @@ public class Fighter : Projectile {
 
             Vector3 toTarget = target.transform.position - transform.position;
 
-            //Determine if the target is to the left or right
-            Vector3 forward = Vector3.Cross(Vector3.up, transform.forward);
+            //Determine if the target is to the left or right: a positive pitch about the
+            //fighter's right axis swings its nose towards this side
+            Vector3 forward = Vector3.Cross(transform.right, transform.forward);
             float dot = Mathf.Sign(Vector3.Dot(toTarget, forward));
 
             if (angleToTarget > 0.1f) {
@@ -97,7 +98,7 @@ public class Fighter : Projectile {
                     if (step > Mathf.Abs(angleToTarget)) {
                         step = Mathf.Abs(angleToTarget);
                     }
-                    transform.Rotate(Vector3.right * step);
+                    transform.Rotate(Vector3.right * step * dot);
                 }
             }
         }
@@ -121,12 +122,12 @@ public class Fighter : Projectile {
     }
 
     /// <summary>
-    /// Full-turn time multiplied by speed; this gives the circumference, not the radius.
+    /// Full-turn time multiplied by speed gives the circumference; divided by 2π it gives the radius.
     /// </summary>
     private float GetTurningRadius() {
         float turnTime = 360 / turnRate;
         float radiusOfTurn = turnTime * speed;
 
-        return radiusOfTurn;
+        return radiusOfTurn / (Mathf.PI * 2);
     }
 }

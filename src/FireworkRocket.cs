@@ -10,7 +10,7 @@ public class FireworkRocket : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Launch upward at 25 units per second with a small random sideways drift.
-		rigidbody.velocity = new Vector3(Random.Range(-5, 5), 25, 0);
+		rigidbody.velocity = new Vector3(Random.Range(-5f, 5f), 25, 0);
 		burstAltitude = Random.Range(minHeight, maxHeight);
 	}
 	

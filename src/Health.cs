@@ -76,8 +76,9 @@ public class Health : MonoBehaviour {
 		if (amount > _currentHealth) amount = _currentHealth;
 		
 		_currentHealth -= amount;
-		// Non-destructible objects can reach 0 health but never die.
-		if (_currentHealth <= 0 && destructible) {
+		// Non-destructible objects can reach 0 health but never die. Only the hit that takes the
+		// last health kills, so a hit on an object already at 0 (amount capped to 0) does not.
+		if (amount > 0 && _currentHealth <= 0 && destructible) {
 			gameObject.SendMessage("OnKilled", SendMessageOptions.DontRequireReceiver);
 			if (deathPrefab != null) {
 				GameObject go = Instantiate(deathPrefab) as GameObject;

@@ -178,7 +178,7 @@ public class HexTileCell : TileCell {
     /// </summary>
     public void Update() {
         if (structureInstance == null) {
-            StructureInstance = Instantiate(emptyStructure, gameObject);
+            StructureInstance = Instantiate(emptyStructure, transform);
         } 
         Structure currentStructure = StructureInstance.GetComponent<Structure>();
         if (healthBar != null && currentStructure != null) {
@@ -253,7 +253,11 @@ public class HexTileCell : TileCell {
             return;
         }
         structurePreview.fillAmount = 0;
-        structureImage.sprite = emptySprite;
+        // Only an empty tile took the incoming structure's sprite; every tile drops the build tint.
+        if (Structure is EmptyStructure) {
+            structureImage.sprite = emptySprite;
+        }
+        structureImage.color = Color.white;
         buildTimer = 0;
         Structure otherStruct = currentBuild.GetComponent<Structure>();
         Planet.Instance.Money += otherStruct.cost;

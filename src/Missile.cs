@@ -52,14 +52,12 @@ public class Missile : Projectile {
     protected override void Impact(GameObject go) {
         Detonate();
         Collider[] colliders = Physics.OverlapSphere(transform.position, blastRadius);
-        // The direct target is damaged first; the loop skips it so it is not hit twice.
-        if (go == target) {
-            Damage(go);
-        } 
+        // The object hit is damaged first; the loop skips it so it is not hit twice.
+        Damage(go);
         foreach (Collider c in colliders)
         {
             float distance = Vector3.Distance(c.transform.position, transform.position);
-            if (c.gameObject != target) {
+            if (c.gameObject != go) {
                 Damage(c.gameObject);
             }
         }

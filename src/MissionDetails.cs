@@ -23,7 +23,7 @@ public class MissionDetails : MonoBehaviour {
             // Setting null leaves the previous texts shown.
             mission = value;
             if (mission != null) {
-                missionName.text = mission.name;
+                missionName.text = mission.missionName;
                 description.text = mission.description;
                 MissionObjective nextObj = mission.GetNextObjective();
                 if (nextObj != null) {

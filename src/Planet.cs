@@ -145,8 +145,7 @@ public class Planet : BaseBehavior
 
         float cachetime = statCache.GetCacheTime(cell, stat);
 
-        // A stat that was never cached has a cache time of 0, so it counts as fresh until
-        // statCacheLifetime has passed since level load. During that window it reads 0.
+        // A stat that was never cached has no cache time, so it is worked out on first use.
         if (Time.timeSinceLevelLoad - cachetime < GameData.Instance.statCacheLifetime)
             return statCache.GetStatVal(cell, stat);
 

@@ -11,7 +11,7 @@ public class PlanetStart : BaseBehavior<FullSerializerSerializer> {
     public Dictionary<Vector2, GameObject> startingStructures;
 }
 
-[SerializeField]
+[System.Serializable]
 public class StartingStructure {
     private int x;
     private int y;

@@ -72,10 +72,9 @@ public class Projectile : MonoBehaviour
             Detonate();
             ship.Discharge(damage, transform.position);
         }
-
-        // These checks are independent, so in one trigger a projectile can both detonate on
-        // shields and still impact its target.
-        if (collider.gameObject == target)
+        // A projectile the ship's shields stopped has detonated, so it does not impact its target
+        // as well.
+        else if (collider.gameObject == target)
         {
             Impact(collider.gameObject);
         }

@@ -10,6 +10,11 @@ public class Realtime : SceneSingleton<Realtime> {
 	/// </summary>
 	public static float DeltaTime { get{ return Instance.delta; } }
 	
+	// Starts the clock now, so the first delta is one frame and not the time since startup.
+	void Start () {
+		lastUpdate = Time.realtimeSinceStartup;
+	}
+
 	// Update is called once per frame
 	void Update () {
 

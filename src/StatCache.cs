@@ -33,12 +33,12 @@ public class StatCache {
     public float GetCacheTime(HexTileCell cell, Stat stat)
     {
 
-        // A null cell reports age 0, so the caller treats it as not fresh and reaches its own null
-        // check.
+        // A null cell, like a stat never cached, reports an age that is never fresh, so the caller
+        // reaches its own null check.
         if(cell == null)
         {
             Debug.LogWarning("Cell is null");
-            return 0;
+            return float.NegativeInfinity;
         }
 
         string id = GetCacheId(cell, stat);
@@ -49,7 +49,7 @@ public class StatCache {
         }
         else
         {
-            return 0;
+            return float.NegativeInfinity;
         }
 
 

@@ -93,7 +93,7 @@ public class StatsManager : BaseBehavior
 
 }
 // simple structure to hold tower stats
-[SerializeField]
+[System.Serializable]
 public class WeaponStat
 {
     public string name;

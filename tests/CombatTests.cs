@@ -104,11 +104,47 @@ public class CombatTests : Play
         health.Damage(health.CurrentHealth - 160);
         Do("run 0.1");
         Assert.Equal(2, burn.hullBurns.Count(p => p.isPlaying));
+        int explosions = All<Explosion>().Length;
         health.Damage(500);
+        health.Damage(500);
+        Assert.Equal(explosions + 1, All<Explosion>().Length);
         Do("run 1");
         Assert.True(carrier);
         Assert.NotEmpty(All<Explosion>());
         Do("run 3");
         Assert.False(carrier);
+    }
+
+    [Fact]
+    public void FightersTurnTheShortWayToATargetOnEitherSide()
+    {
+        Begin("Exterminatus");
+        GameObject fighter = Spawn("Carrier", 0, 60).GetComponent<FighterBay>().projectilePrefab;
+        foreach (int side in new[] { -1, 1 })
+        {
+            GameObject target = Spawn("Raider", 10 * side, 30);
+            target.GetComponent<Enemy>().enabled = false;
+            Fighter f = ((GameObject)Object.Instantiate(fighter, new Vector3(0, 30, 0), Quaternion.identity)).GetComponent<Fighter>();
+            // Launched as a bay launches it: facing down the screen, the target 80 to 100 degrees off.
+            f.transform.LookAt(new Vector3(0.5f, 0, 0));
+            f.target = target;
+            Do("run 0.4");
+            Assert.InRange(Vector3.Angle(f.transform.forward, target.transform.position - f.transform.position), 0, 5);
+        }
+    }
+
+    [Fact]
+    public void ShieldsOnTheTargetItselfStopTheShot()
+    {
+        Begin();
+        Build("Ion Cannon", 4, -1);
+        GameObject raider = Spawn("Raider", 0, 30);
+        raider.GetComponent<Enemy>().enabled = false;
+        Shields shields = raider.AddComponent<Shields>();
+        shields.maxStrength = 1000;
+        shields.forcefield = raider.AddComponent<Forcefield>();
+        shields.health = raider.GetComponent<Health>();
+        Until(() => shields.forcefield.hits >= 2);
+        Assert.Equal(60, shields.health.CurrentHealth);
     }
 }

@@ -115,6 +115,7 @@ public class MissionTests : Play
         money = Planet.Instance.Money;
         Do("press Cancel");
         Assert.False(Cell(3, -1).IsBuilding);
+        Assert.Equal(Color.white, Cell(3, -1).structureImage.color);
         Assert.InRange(Planet.Instance.Money, money + 100, money + 110);
 
         Planet.Instance.Money = 50;

@@ -62,7 +62,7 @@ namespace Gamelogic.Grids
             FlatHexMap map = new FlatHexMap(transform, cellSize);
             foreach (FlatHexPoint point in grid)
             {
-                TileCell cell = Instantiate(cellPrefab, gameObject);
+                TileCell cell = Instantiate(cellPrefab, transform);
                 cell.name = point.ToString();
                 cell.transform.localPosition = map.To2D()[point];
                 grid[point] = cell;

@@ -46,9 +46,9 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, null, null);
         }
 
-        public static T Instantiate<T>(T original, GameObject parent) where T : Object
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Clone(original, parent.transform, null);
+            return (T)Cloner.Clone(original, parent, null);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -243,7 +243,7 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
+    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
