@@ -105,7 +105,6 @@ public class Fighter : Projectile {
     }
     
     private bool InTurningRadius(GameObject target) {
-        Collider c = target.collider;
         float r = GetTurningRadius();
         bool intersects = false;
         Vector3 leftPos = transform.position + -transform.right * r;

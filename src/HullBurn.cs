@@ -19,7 +19,7 @@ public class HullBurn : MonoBehaviour {
 			ParticleSystem ps = hullBurns[i];
 			// N fires split damage into N+1 equal steps: with 3, they light above 25%, 50% and 75%
 			// damage.
-			float threshold = ((float)i+1)/((float)hullBurns.Length+1);
+			float threshold = ((float)i+1)/(hullBurns.Length+1);
 			if (currentDamage > threshold) {
 				if (!ps.isPlaying) {
 					ps.Play(true);

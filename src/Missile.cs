@@ -56,7 +56,6 @@ public class Missile : Projectile {
         Damage(go);
         foreach (Collider c in colliders)
         {
-            float distance = Vector3.Distance(c.transform.position, transform.position);
             if (c.gameObject != go) {
                 Damage(c.gameObject);
             }
@@ -79,9 +78,7 @@ public class Missile : Projectile {
 
     private void TrackTarget() {
         if (!InTurningRadius(target)) {
-            Transform tt = target.transform;
-
-            Vector3 targetDir = tt.position - transform.position;
+            Vector3 targetDir = target.transform.position - transform.position;
             float step = turnRate * Mathf.Deg2Rad * Time.deltaTime;
             Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0F);
 
@@ -90,7 +87,6 @@ public class Missile : Projectile {
     }
 
     private bool InTurningRadius(GameObject target) {
-        Collider c = target.collider;
         // 10% margin makes targets near the circle edge count as unreachable.
         float r = GetTurningRadius() * 1.1f;
         bool inTurningRadius = false;

@@ -279,7 +279,7 @@ public class Mission : BaseBehavior<FullInspector.FullSerializerSerializer>
 			// Spawns at most two fireworks per star, one for each non-empty structure.
 			if(!(structure is EmptyStructure) && fireworks < stars * 2)
             {
-				GameObject fireworkInstance = Instantiate(GameData.Instance.fireworkPrefab, structure.transform.position, Quaternion.identity) as GameObject;
+				Instantiate(GameData.Instance.fireworkPrefab, structure.transform.position, Quaternion.identity);
 				fireworks++;
 			}
 		}

@@ -37,15 +37,9 @@ public class PlanetShields : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only plays the forcefield hit effect. The damage and anim values do not affect anything
-	/// here.
+	/// Only plays the forcefield hit effect. The damage value does not affect anything here.
 	/// </summary>
 	public void Discharge(float damage, Vector3 location) {
-
-		float anim = 1.0f;
-		if(lifetime < 1.0f) {
-			anim = lifetime;
-		}
 
 		forcefield.OnHit(location, 1f, 0.7f);
 

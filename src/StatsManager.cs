@@ -32,7 +32,7 @@ public class StatsManager : BaseBehavior
     protected override void Awake()
     {
         Debug.Log("Starting analytic with id " + unityAnalyticsProjectId);
-        AnalyticsResult result = UnityAnalytics.StartSDK(unityAnalyticsProjectId);
+        UnityAnalytics.StartSDK(unityAnalyticsProjectId);
     }
 
     public void TitleScreen()

@@ -25,7 +25,6 @@ public class WeaponStats : StructureStats
             }
 
             Health health = structure.GetComponent<Health>();
-            Bunker bunker = structure as Bunker;
             hpField.text = health.maxHealth + " Max HP";
             Weapon weapon = structure.GetComponent<Weapon>();
             // Shows base range, without the range boosts from nearby cells.
