@@ -12,13 +12,13 @@ public class AntimatterBomb : MonoBehaviour {
     public GameObject explosionPrefab;
 
     private ProFlare flare;
-    private float tempBrightness;
+    private float peakBrightness;
 
     void Start() {
         flare = GetComponent<ProFlare>();
         if (flare != null) {
             // Authored brightness, the upper bound used by Flicker.
-            tempBrightness = flare.GlobalBrightness;
+            peakBrightness = flare.GlobalBrightness;
         }
     }
     
@@ -54,9 +54,9 @@ public class AntimatterBomb : MonoBehaviour {
             // In 80% of frames the alpha is dimmed to half to full brightness; otherwise it is
             // full.
             if (Random.Range(0, 1f) < 0.8f) {
-                flare.GlobalTintColor = new Color(flare.GlobalTintColor.r, flare.GlobalTintColor.g, flare.GlobalTintColor.b, Random.Range(tempBrightness / 2, tempBrightness));
+                flare.GlobalTintColor = new Color(flare.GlobalTintColor.r, flare.GlobalTintColor.g, flare.GlobalTintColor.b, Random.Range(peakBrightness / 2, peakBrightness));
             } else {
-                flare.GlobalTintColor = new Color(flare.GlobalTintColor.r, flare.GlobalTintColor.g, flare.GlobalTintColor.b, tempBrightness);
+                flare.GlobalTintColor = new Color(flare.GlobalTintColor.r, flare.GlobalTintColor.g, flare.GlobalTintColor.b, peakBrightness);
             }
         }
     }

@@ -86,8 +86,8 @@ public class Fighter : Projectile {
 
             //Determine if the target is to the left or right: a positive pitch about the
             //fighter's right axis swings its nose towards this side
-            Vector3 forward = Vector3.Cross(transform.right, transform.forward);
-            float dot = Mathf.Sign(Vector3.Dot(toTarget, forward));
+            Vector3 side = Vector3.Cross(transform.right, transform.forward);
+            float turnSign = Mathf.Sign(Vector3.Dot(toTarget, side));
 
             if (angleToTarget > 0.1f) {
                 float distanceToTarget = Vector3.Distance(transform.position, target.transform.position);
@@ -98,7 +98,7 @@ public class Fighter : Projectile {
                     if (step > Mathf.Abs(angleToTarget)) {
                         step = Mathf.Abs(angleToTarget);
                     }
-                    transform.Rotate(Vector3.right * step * dot);
+                    transform.Rotate(Vector3.right * step * turnSign);
                 }
             }
         }
@@ -125,8 +125,8 @@ public class Fighter : Projectile {
     /// </summary>
     private float GetTurningRadius() {
         float turnTime = 360 / turnRate;
-        float radiusOfTurn = turnTime * speed;
+        float circumference = turnTime * speed;
 
-        return radiusOfTurn / (Mathf.PI * 2);
+        return circumference / (Mathf.PI * 2);
     }
 }

@@ -106,10 +106,10 @@ public class Missile : Projectile {
 
     private float GetTurningRadius() {
         float turnTime = 360 / turnRate;
-        float radiusOfTurn = turnTime * speed;
+        float circumference = turnTime * speed;
 
         // Circumference divided by 2π gives the radius. Example: 90°/s at speed 10 gives 40 /
         // 6.28, about 6.4.
-        return radiusOfTurn / (Mathf.PI * 2);
+        return circumference / (Mathf.PI * 2);
     }
 }
