@@ -210,7 +210,7 @@ public class HexTileCell : TileCell {
             Alpha = 1f;
             statSummary.text = Structure.StatSummary;
         } else {
-            Alpha = 0.7f;
+            Alpha = PlanetGrid.UNFOCUS_ALPHA;
         }
     }
 
@@ -287,7 +287,7 @@ public class HexTileCell : TileCell {
         structurePreview.fillAmount = 0;
         structureImage.sprite = otherStruct.structureImageHex;
         structureImage.color = Color.white;
-        Alpha = 0.7f;
+        Alpha = PlanetGrid.UNFOCUS_ALPHA;
         
         currentBuild = null;
         // totalCost adds up every build on this tile, so upgrades accumulate what was spent.
